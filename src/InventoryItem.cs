@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class InventoryItem : MonoBehaviour
+{
+    public ItemObject item;
+    public int itemID;
+}
