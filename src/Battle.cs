@@ -245,14 +245,20 @@ public class Battle : MonoBehaviour
                     playerSpriteAnimation.GetComponent<Animator>().SetBool("isAttacking", false);
                     enemySpriteAnimation.SetActive(false);
                     actionTextPanel.SetActive(false);
-                    buttons.SetActive(true);
+                    // A killed enemy leaves the buttons hidden until the win is recorded.
+                    buttons.SetActive(enemyCurrentHealth > 0);
 
-                    // The order here only grants experience; no level-up check is made when the
-                    // enemy moved first.
                     if(enemyCurrentHealth <= 0)
                     {
                         this.GainExp();
                         yield return new WaitForSeconds(2.0f);
+
+                        if (PlayerStats.Instance.CurrentExp >= PlayerStats.Instance.MaxExp)
+                        {
+                            this.LevelUp();
+                            yield return new WaitForSeconds(2.0f);
+                        }
+
                         this.EnemyDeath();
                         yield return new WaitForSeconds(2.0f);
                         SceneManager.LoadScene(1);

@@ -16,8 +16,8 @@ public class UniqueID : MonoBehaviour
     //Only called in the editor, generates a GUID
     void OnValidate()
     {
-        //Don't regenerate UUID for valid ones unless absolutly needed
-        if (objectGUID == null || objectGUID.Length <= 0)
+        //Don't regenerate UUID for valid ones unless absolutly needed, as for a copy sharing another's GUID
+        if (objectGUID == null || objectGUID.Length <= 0 || Array.Exists(FindObjectsOfType<UniqueID>(), other => other != this && other.objectGUID == objectGUID))
         {
             objectGUID = Guid.NewGuid().ToString();
             Debug.Log("New Object GUID created for GameObject " + gameObject.name);

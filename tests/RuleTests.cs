@@ -48,7 +48,7 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void AFasterEnemyStrikesFirstAndItsDefeatGivesNoLevel()
+    public void AFasterEnemyStrikesFirstAndItsDefeatStillGivesALevel()
     {
         Assets.wolf.evasion = 0;
         Assets.wolf.currentHealth = 3;
@@ -57,10 +57,10 @@ public class RuleTests : GameTest
         EnemyAlways(Assets.wolf, true);
         Assert.Contains("The Enemy attacks you with Claw and deals 3 damage", Do("touch Wolf", "click Magic", "click Thunder"));
         Assert.Contains("You deal 3 damage with Thunder", Do("wait 2"));
-        Assert.Contains("You Win", Do("wait 4"));
+        Assert.Contains("You Win", Do("wait 6"));
         string world = Do("wait 2");
         Assert.DoesNotContain("Wolf", world);
-        Assert.Equal(new[] { 1, 100, 7 }, new[] { Player.CurrentLevel, Player.CurrentExp, Player.PlayerCurrentHealth });
+        Assert.Equal(new[] { 2, 0, 7 }, new[] { Player.CurrentLevel, Player.CurrentExp, Player.PlayerCurrentHealth });
         Assert.DoesNotContain("Wolf", Do("click Status", "click Back"));
     }
 

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -80,6 +81,12 @@ namespace UnityEngine
         public static void Destroy(Object obj)
         {
             Engine.Destroy(obj as GameObject);
+        }
+
+        // Components of type T on the active objects of the loaded scenes.
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Engine.Active().OfType<T>().ToArray();
         }
 
         public static void DontDestroyOnLoad(Object target)
