@@ -119,14 +119,14 @@ public class Battle : MonoBehaviour
 
         for(int i = 0; i < PlayerStats.Instance.GetSpellListSize(); i++)
         {
-            GameObject temp = Instantiate(spellButtonPrefab);
-            temp.transform.SetParent(panelToAttachSpellButtonsTo.transform);
-            temp.transform.GetChild(0).GetComponent<Text>().text = PlayerStats.Instance.spellList[i].spellName;
+            GameObject spellButton = Instantiate(spellButtonPrefab);
+            spellButton.transform.SetParent(panelToAttachSpellButtonsTo.transform);
+            spellButton.transform.GetChild(0).GetComponent<Text>().text = PlayerStats.Instance.spellList[i].spellName;
 
             // A local copy is taken so each listener captures its own spell name rather than the
             // loop variable.
-            string temp2 = PlayerStats.Instance.spellList[i].name;
-            temp.GetComponent<Button>().onClick.AddListener(delegate { SpellButtonOnClick(temp2); });
+            string spellAssetName = PlayerStats.Instance.spellList[i].name;
+            spellButton.GetComponent<Button>().onClick.AddListener(delegate { SpellButtonOnClick(spellAssetName); });
         }
     }
 
