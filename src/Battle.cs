@@ -241,7 +241,7 @@ public class Battle : MonoBehaviour
                     yield return new WaitForSeconds(2.0f);
 
 
-                    enemySpriteAnimation.GetComponent<Animator>().SetBool("isAttacking", false); ;
+                    enemySpriteAnimation.GetComponent<Animator>().SetBool("isAttacking", false);
                     playerSpriteAnimation.GetComponent<Animator>().SetBool("isAttacking", false);
                     enemySpriteAnimation.SetActive(false);
                     actionTextPanel.SetActive(false);
@@ -414,9 +414,8 @@ public class Battle : MonoBehaviour
 
             if(playerCurrentHealth > playerMaxHealth)
             {
-                // Clamps to max health; e.g. 8 + 5 with max 10 gives 13, minus 3 leaves 10.
-                int temp = playerCurrentHealth - playerMaxHealth;
-                playerCurrentHealth = playerCurrentHealth - temp;
+                // Clamps to max health.
+                playerCurrentHealth = playerMaxHealth;
             }
             actionText.GetComponent<Text>().text = "You heal yourself for " + damageAfterRes;
 
@@ -525,7 +524,7 @@ public class Battle : MonoBehaviour
         if (enemyCurrentHealth <= 0)
         {
             StopCoroutine("BattleSystem");
-            enemySpriteAnimation.GetComponent<Animator>().SetBool("isAttacking", false); ;
+            enemySpriteAnimation.GetComponent<Animator>().SetBool("isAttacking", false);
             enemySpriteAnimation.SetActive(false);
             buttons.SetActive(false);
             actionTextPanel.SetActive(true);
