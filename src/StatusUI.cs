@@ -142,7 +142,7 @@ public class StatusUI : MonoBehaviour
             if (id == button.GetComponent<InventoryItem>().itemID)
             {
                 // Only potions do anything when clicked; other item types are ignored.
-                if (slot.item.type.ToString() == "Potion")
+                if (slot.item.type == ItemType.Potion)
                 {
                     usePotion(button, id);
                 }                
